@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class  MorpherAnimationContainer : MonoBehaviour {
+
+	public float 			weight;
+}
