@@ -37,6 +37,7 @@ public class AutoLoadScene : MonoBehaviour
 
     public static void LoadSceneWithScreen(string targetScene)
     {
+        Debug.Log("Load scene: " + targetScene);
         SCENE_TO_LOAD = targetScene;
         Application.LoadLevel(0);
     }
