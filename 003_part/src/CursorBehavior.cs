@@ -43,10 +43,10 @@ public class CursorBehavior : MonoBehaviour {
 	
 	public virtual void UpdateTouchPos()
 	{
-		// Touch positions are not scaled by camInpuScale, so they are in pixels from the centre;
-		// with no touch the cursor is parked off screen.
+		// Touch positions are measured from the screen centre and scaled to world units as mouse
+		// positions are; with no touch the cursor is parked off screen.
 		if(Input.touchCount > 0)
-		cursorObj.transform.localPosition = Vector3.Scale(Vector3.one, new Vector3(-Screen.width*.5f + Input.touches[0].position.x, -Screen.height*.5f + Input.touches[0].position.y,0));
-        else  cursorObj.transform.localPosition = Vector3.Scale(Vector3.one, new Vector3(Screen.width, Screen.height, 0) );
+		cursorObj.transform.localPosition = Vector3.Scale(camInpuScale, new Vector3(-Screen.width*.5f + Input.touches[0].position.x, -Screen.height*.5f + Input.touches[0].position.y,0));
+        else  cursorObj.transform.localPosition = Vector3.Scale(camInpuScale, new Vector3(Screen.width, Screen.height, 0) );
 	}
 }

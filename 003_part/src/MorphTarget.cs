@@ -14,13 +14,12 @@ public class  MorphTarget {
 		if(clamp) value = Mathf.Clamp(value, minApply, maxApply);
 	
 		Mesh m = new Mesh();
-		Vector3[] tmpVertices = new Vector3[inOrigMesh.vertexCount];
+		// Starts from the source positions, so vertices not listed stay where they are.
+		Vector3[] tmpVertices = inOrigMesh.vertices;
 	
 		
 		for(int i = 0; i < verticesInfo.Length; i++ ) {
-			// Vertices not listed keep the zero vector from the new array, so only indexed
-			// vertices carry positions.
-			tmpVertices[verticesInfo[i].index ] = inOrigMesh.vertices[ verticesInfo[i].index ] + verticesInfo[i].diff * value;
+			tmpVertices[verticesInfo[i].index ] = tmpVertices[ verticesInfo[i].index ] + verticesInfo[i].diff * value;
 		}
 		
 		m.vertices = tmpVertices;

@@ -102,8 +102,8 @@ public class  MorpherMesh {
 	}
 
 	public virtual void ResetMorpher() {
-		// Assigns the same array, so later SetValue calls also write into defaultMorphValues.
-		morphValues = defaultMorphValues;
+		// A copy, so later SetValue calls leave defaultMorphValues as they are.
+		morphValues = (float[])defaultMorphValues.Clone();
 		RefreshMesh();
 	}
 

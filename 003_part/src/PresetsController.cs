@@ -395,8 +395,7 @@ public class PresetsController : MonoBehaviour {
 			tmpArrList.Add(0);
 		}
 		
-		// With switchTime 0 or less the loop never runs and only the slider update happens,
-		// leaving the weights unchanged.
+		// With switchTime 0 or less the loop never runs and the exact values below are set at once.
 		while(currentAnimTime < switchTime)
 		{
 			lerpValue = currentAnimTime/switchTime;
@@ -409,6 +408,12 @@ public class PresetsController : MonoBehaviour {
 			currentAnimTime += Time.deltaTime;
 			yield return null;
 		}
+		
+		// Exact target values are set at the end, so the blend does not stop short of them.
+		for(int i = 0; i < morphTargetsNames.Length; i++){
+			if(morphTargetsNames[i] != "_SPACE_") faceMorpher.SetValue(morphTargetsNames[i], inValues[i]);
+		}
+		faceMorpher.RefreshMesh();
 		
 		for(int i = 0; i < morphTargetsNames.Length; i++){
 			if(morphTargetsNames[i] != "_SPACE_")
