@@ -71,12 +71,12 @@ namespace UnityEngine
 		public static GUISkin skin = new GUISkin();
 		static List<GUIItem> drawn = new List<GUIItem>();
 		static readonly Stack<Rect> groups = new Stack<Rect>();
-		static Rect group = new Rect(-1e6f, -1e6f, 2e6f, 2e6f);
+		static Rect group;
 
 		protected GUI() { }
 
 		internal static void BeginFrame() { drawn = new List<GUIItem>(); }
-		internal static void BeginScript() { matrix = Matrix4x4.identity; color = Color.white; groups.Clear(); group = new Rect(-1e6f, -1e6f, 2e6f, 2e6f); }
+		internal static void BeginScript() { matrix = Matrix4x4.identity; color = Color.white; groups.Clear(); group = new Rect(); }
 		internal static List<GUIItem> EndFrame() { return drawn; }
 
 		/// <summary>A screen point (bottom-left origin) in the current group's GUI coordinates, before the group's clip.</summary>
@@ -89,7 +89,7 @@ namespace UnityEngine
 		static bool Inside(Rect r, Vector2 screen)
 		{
 			Vector2 p = Local(screen);
-			return r.Contains(p) && p.x >= 0 && p.y >= 0 && p.x < group.width && p.y < group.height;
+			return r.Contains(p) && (groups.Count == 0 || (p.x >= 0 && p.y >= 0 && p.x < group.width && p.y < group.height));
 		}
 
 		static bool Pressed(Rect r) { return Input.pressed && Inside(r, Input.pressPosition); }
