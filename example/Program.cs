@@ -122,7 +122,7 @@ public static class Program
 		}
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UILabel))) Console.WriteLine("  label " + o.name + " " + ((UILabel)o).text);
 		Camera main = Camera.main;
-		if (main) Console.WriteLine("  main camera at " + main.transform.localPosition + ", orbit " + (main.transform.parent ? main.transform.parent.localEulerAngles.ToString() : "-"));
+		if (main) Console.WriteLine("  main camera at " + main.transform.localPosition + ", rotation " + main.transform.eulerAngles);
 		GameObject slides = GameObject.Find("Slides");
 		if (slides) Console.WriteLine("  slides at x " + slides.transform.localPosition.x);
 	}
