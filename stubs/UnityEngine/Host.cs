@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<string, Action>> levels = new List<KeyValuePair<string, Action>>();
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
-		static readonly HashSet<long> overlaps = new HashSet<long>();
+		static Dictionary<long, Collider[]> overlaps = new Dictionary<long, Collider[]>();
 		static int building;
 		static string pendingLevel;
 		internal static int loadedLevel = -1;
@@ -192,7 +192,7 @@ namespace UnityEngine
 		{
 			List<Collider> all = new List<Collider>();
 			foreach (Object o in Object.FindObjectsOfType(typeof(Collider))) if (((Collider)o).enabled) all.Add((Collider)o);
-			HashSet<long> now = new HashSet<long>();
+			Dictionary<long, Collider[]> now = new Dictionary<long, Collider[]>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
@@ -200,21 +200,18 @@ namespace UnityEngine
 					if (!a.isTrigger && !b.isTrigger) continue;
 					if (!a.WorldBounds().Intersects(b.WorldBounds())) continue;
 					long key = ((long)a.GetHashCode() << 32) ^ (uint)b.GetHashCode();
-					now.Add(key);
-					string message = overlaps.Contains(key) ? "OnTriggerStay" : "OnTriggerEnter";
+					now[key] = new[] { a, b };
+					string message = overlaps.ContainsKey(key) ? "OnTriggerStay" : "OnTriggerEnter";
 					Send(a.gameObject, message, b, true);
 					Send(b.gameObject, message, a, true);
 				}
-			foreach (long key in overlaps)
-				if (!now.Contains(key))
-					foreach (Collider a in all) foreach (Collider b in all)
-							if ((((long)a.GetHashCode() << 32) ^ (uint)b.GetHashCode()) == key)
-							{
-								Send(a.gameObject, "OnTriggerExit", b, true);
-								Send(b.gameObject, "OnTriggerExit", a, true);
-							}
-			overlaps.Clear();
-			overlaps.UnionWith(now);
+			foreach (KeyValuePair<long, Collider[]> pair in overlaps)
+				if (!now.ContainsKey(pair.Key))
+				{
+					Send(pair.Value[0].gameObject, "OnTriggerExit", pair.Value[1], true);
+					Send(pair.Value[1].gameObject, "OnTriggerExit", pair.Value[0], true);
+				}
+			overlaps = now;
 		}
 	}
 }

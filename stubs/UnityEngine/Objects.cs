@@ -132,12 +132,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() where T : Component
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in components) if (!c.destroyed && c is T) list.Add((T)c);
-			return list.ToArray();
-		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -148,7 +142,6 @@ namespace UnityEngine
 			if (!Host.Send(this, methodName, value, true) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		internal override Object Clone()
 		{
@@ -204,8 +197,6 @@ namespace UnityEngine
 		internal override void OnDestroy() { base.OnDestroy(); if (gameObject != null) gameObject.components.Remove(this); }
 	}
 
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
@@ -227,7 +218,6 @@ namespace UnityEngine
 		}
 
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }
@@ -289,7 +279,6 @@ namespace UnityEngine
 			return result is IEnumerator ? StartCoroutine((IEnumerator)result) : null;
 		}
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>

@@ -8,7 +8,7 @@ using System.Text;
 namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, F5, Space, Return }
+	public enum KeyCode { None, Escape, F5 }
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
@@ -49,7 +49,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return held[button] && !before[button]; }
 		public static bool GetMouseButtonUp(int button) { return !held[button] && before[button]; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool anyKey { get { return keys.Count > 0 || held[0] || held[1] || held[2]; } }
 		public static int touchCount { get { return Host.Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])Host.Touches.Clone(); } }
@@ -71,12 +70,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
-		public static float time { get; private set; }
-		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 		public static float maximumDeltaTime = 1f / 3f;
-		internal static void Advance(float dt) { deltaTime = Math.Min(dt, maximumDeltaTime) * timeScale; time += deltaTime; frameCount++; }
-		internal static void Reset() { deltaTime = 0; time = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Advance(float dt) { deltaTime = Math.Min(dt, maximumDeltaTime) * timeScale; }
+		internal static void Reset() { deltaTime = 0; timeScale = 1f; }
 	}
 
 	public static class Screen
@@ -87,7 +84,7 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 
-	public class AsyncOperation { public bool isDone { get { return true; } } }
+	public class AsyncOperation { }
 
 	public static class Application
 	{
