@@ -67,7 +67,7 @@ public static class Scenes
 		GameObject pivot = Make(name);
 		OrbitCamera orbit = pivot.AddComponent<OrbitCamera>();
 		orbit.target = Make(targetName).transform;
-		orbit.cam = Make(camName, pivot.transform, new Vector3(0, 0, 15)).transform;
+		orbit.cam = Make(camName, pivot.transform, new Vector3(0, 0, -15)).transform;
 		return orbit;
 	}
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -63,11 +64,11 @@ public class ViewerTests : GameTest
 
 		Host.ScrollWheel = 0.1f;
 		Host.RunFrames(120);
-		Assert.Equal(13.5f, MainOrbit.cam.localPosition.z, 2);
+		Assert.Equal(-13.5f, MainOrbit.cam.localPosition.z, 2);
 
 		Click("Icon_Reset_Up_4s");
 		Assert.Equal(Vector3.zero, MainOrbit.transform.eulerAngles);
-		Assert.Equal(15f, MainOrbit.cam.localPosition.z, 3);
+		Assert.Equal(-15f, MainOrbit.cam.localPosition.z, 3);
 	}
 
 	[Fact]
@@ -91,12 +92,12 @@ public class ViewerTests : GameTest
 		Host.RunFrame();
 		Host.Touches = new Touch[0];
 		Host.RunFrames(120);
-		Assert.Equal(13.5f, MainOrbit.cam.localPosition.z, 2);
-		Assert.True(MainOrbit.target.position.y < -0.4f);
+		Assert.Equal(-13.5f, MainOrbit.cam.localPosition.z, 2);
+		Assert.True(MainOrbit.target.position.y > 0.4f);
 
 		Host.Touches = new[] { Touch(TouchPhase.Began, 100, 400, 0, 0), Touch(TouchPhase.Began, 500, 400, 0, 0), Touch(TouchPhase.Began, 700, 400, 0, 0) };
 		Host.RunFrame();
-		Assert.Equal(15f, MainOrbit.cam.localPosition.z, 3);
+		Assert.Equal(-15f, MainOrbit.cam.localPosition.z, 3);
 		Assert.Equal(0f, MainOrbit.target.position.y);
 	}
 
@@ -143,6 +144,12 @@ public class ViewerTests : GameTest
 		Host.LoadLevel(1);
 		Host.RunFrames(2);
 		Assert.NotNull(Control("Button_Cam_Frame_4s"));
+		// The reloaded scene's handlers replace the destroyed ones on the static events.
+		foreach (System.Type type in new[] { typeof(VldSave), typeof(Help), typeof(LightModeOverlay) })
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+				if (field.GetValue(null) is System.Delegate handlers)
+					foreach (System.Delegate handler in handlers.GetInvocationList())
+						Assert.True((Object)handler.Target, handler.Method + " of a destroyed object still handles " + type + "." + field.Name);
 	}
 
 	static void AssertClose(Vector3 expected, Vector3 actual)

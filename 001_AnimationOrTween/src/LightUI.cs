@@ -26,6 +26,12 @@ public class LightUI : UIInterface {
 		
 	}
 	
+	// The save events are static and outlive this scene, so the handlers leave with this object.
+	void OnDestroy () {
+		VldSave.SaveEvent -= new VldSave.VldSaveEventHandler(OnSave);
+		VldSave.LoadEvent -= new VldSave.VldSaveEventHandler(OnLoad);
+	}
+	
 	void Update () {
 		if(!isCurrent) return;
 		// The input area is rebuilt every frame while current, so the orbit only takes touches

@@ -211,6 +211,15 @@ public class MainUI : MonoBehaviour
 		}
 	}
 	
+	// The events are static and outlive this scene, so the handlers leave with this object.
+	void OnDestroy ()
+	{
+		Help.CloseEvent -= OnCloseHelp;
+		LightModeOverlay.CloseEvent -= OnCloseLightMode;
+		VldSave.SaveEvent -= OnSave;
+		VldSave.LoadEvent -= OnLoad;
+	}
+	
 	void Update ()
 	{
 		uiElements.Update();
@@ -555,6 +564,7 @@ public class MainUI : MonoBehaviour
 		byte[] pngData = captureBuffer.EncodeToPNG();
 		// The in-memory texture replaces the slot thumbnail at once; the PNG written below is what
 		// Start reloads on the next launch.
+		if (cameraButtonCapture[slot] != null) Destroy(cameraButtonCapture[slot]);
 		cameraButtonCapture[slot] = captureBuffer;
 		
 		// Save to file in documents folder
@@ -650,23 +660,23 @@ public class MainUI : MonoBehaviour
 		} else {
 			// If key released, then reset pressed frame counts and events
 			if (cameraButton1Touched == true)  {
-				// A release before ten frames is a tap and restores the slot; a release after a
-				// long press, which already saved, restores nothing.
-				if (button1PressedFrameCount < 10 && vldSave.IsSaveDataAvailable(0)) {
+				// A release at ten counted frames or fewer, before the save, is a tap and restores the
+				// slot; a release after a long press, which already saved, restores nothing.
+				if (button1PressedFrameCount <= 10 && vldSave.IsSaveDataAvailable(0)) {
 					// Load
 					vldSave.Load(0);
 				} 
 				cameraButton1Touched = false;
 			}
 			if (cameraButton2Touched == true)  {
-				if (button2PressedFrameCount < 10 && vldSave.IsSaveDataAvailable(1)) {
+				if (button2PressedFrameCount <= 10 && vldSave.IsSaveDataAvailable(1)) {
 					// Load
 					vldSave.Load(1);
 				}
 				cameraButton2Touched = false;
 			}
 			if (cameraButton3Touched == true)  {
-				if (button3PressedFrameCount < 10 && vldSave.IsSaveDataAvailable(2)) {
+				if (button3PressedFrameCount <= 10 && vldSave.IsSaveDataAvailable(2)) {
 					// Load
 					vldSave.Load(2);
 				}

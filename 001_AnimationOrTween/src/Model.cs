@@ -84,7 +84,8 @@ public class ModelList {
 			
 			foreach (var pose in layer.poses) {
 				string assetPath = "Models/Scene Prefabs/" + pose.sAsset;
-				GameObject pref = (GameObject) UnityEngine.Object.Instantiate(Resources.Load(assetPath));
+				UnityEngine.Object asset = Resources.Load(assetPath);
+				GameObject pref = asset != null ? (GameObject) UnityEngine.Object.Instantiate(asset) : null;
 				if ( pref != null ) {
 					// Turn off by default, and parent under layer
 					pref.SetActiveRecursively(false);

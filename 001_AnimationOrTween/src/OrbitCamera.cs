@@ -71,7 +71,7 @@ public Transform cam;
     }
 
 /// <summary>
-/// One flag per touch index. It is set when a touch begins inside a blocked area and cleared when
+/// One flag per touch index, for the first five touches. It is set when a touch begins inside a blocked area and cleared when
 /// it ends. The mouse reuses slot 0.
 /// </summary>
 bool[] inputTouchRejected = new bool[5];
@@ -83,7 +83,7 @@ if (Application.platform == RuntimePlatform.Android || Application.platform == R
 {
 if (Input.touchCount > 0)
     {
-        for (int i = 0; i < Input.touchCount; i++)
+        for (int i = 0; i < Input.touchCount && i < inputTouchRejected.Length; i++)
         {
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
@@ -196,7 +196,7 @@ if (Input.touchCount == 1 && !inputTouchRejected[0])
         cameraRotUpCur = Mathf.Lerp(cameraRotUpCur, cameraRotUp, Time.deltaTime * 5);
         transform.rotation = Quaternion.Euler(cameraRotUpCur, cameraRotSideCur, 0);
 		
-		distance = Mathf.Clamp(distance, -maximumDistance, -minimumDistance);
+		distance = Mathf.Clamp(distance, minimumDistance, maximumDistance);
 		float curDistance = Mathf.Lerp(-cam.transform.localPosition.z, distance, Time.deltaTime * 5);
         
 		// Pan is kept within plus or minus maximumPanX (15).

@@ -29,6 +29,7 @@ public class Silhouette {
 			}
 		}
 		if(go.renderer && modelsMaterials.ContainsKey(go)){
+			Object.Destroy(go.renderer.material);
 			go.renderer.material = modelsMaterials[go];
 			modelsMaterials.Remove(go);
 		}

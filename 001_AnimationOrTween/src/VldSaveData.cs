@@ -172,8 +172,14 @@ public class VldSave
         binaryFormatter.Binder = new VersionDeserializationBinder();
         // Any type other than VldSaveData in the stream is rejected by the binder with a
         // SerializationException.
-        tmpVldSaveData = (VldSaveData)binaryFormatter.Deserialize(stream);
-        stream.Close();
+        try
+        {
+            tmpVldSaveData = (VldSaveData)binaryFormatter.Deserialize(stream);
+        }
+        finally
+        {
+            stream.Close();
+        }
         // Throws if no listener has subscribed to LoadEvent.
         LoadEvent(this, tmpVldSaveData);
         Debug.Log("LOAD done for slot#"+slot);

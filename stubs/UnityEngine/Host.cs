@@ -112,7 +112,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		static void Call(Component c, string message)
+		internal static void Call(Component c, string message)
 		{
 			MethodInfo m = FindMethod(c.GetType(), message, 0);
 			if (m == null) return;

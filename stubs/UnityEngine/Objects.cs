@@ -50,9 +50,9 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static void Destroy(Object obj) { if (Alive(obj)) obj.OnDestroy(); }
+		public static void Destroy(Object obj) { if (Alive(obj)) obj.DestroyNow(); }
 		public static void DestroyImmediate(Object obj) { Destroy(obj); }
-		internal virtual void OnDestroy() { destroyed = true; }
+		internal virtual void DestroyNow() { destroyed = true; }
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -169,11 +169,11 @@ namespace UnityEngine
 			return copy;
 		}
 
-		internal override void OnDestroy()
+		internal override void DestroyNow()
 		{
-			base.OnDestroy();
-			foreach (Component c in components) c.destroyed = true;
-			foreach (Transform child in transform) child.gameObject.OnDestroy();
+			base.DestroyNow();
+			foreach (Component c in components.ToArray()) { if (c.awoken && !c.destroyed) Host.Call(c, "OnDestroy"); c.destroyed = true; }
+			foreach (Transform child in transform) child.gameObject.DestroyNow();
 			if (transform.parent != null) transform.parent.children.Remove(transform);
 			Host.scene.Remove(this);
 		}
@@ -194,7 +194,7 @@ namespace UnityEngine
 		public Animation animation { get { return gameObject.GetComponent<Animation>(); } }
 		public AudioSource audio { get { return gameObject.GetComponent<AudioSource>(); } }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-		internal override void OnDestroy() { base.OnDestroy(); if (gameObject != null) gameObject.components.Remove(this); }
+		internal override void DestroyNow() { base.DestroyNow(); if (gameObject != null) gameObject.components.Remove(this); }
 	}
 
 	public class Transform : Component, IEnumerable
