@@ -133,6 +133,7 @@ public class ComponentTests : ComponentTest
 	{
 		GUIPlane plane = Scenes.Make("Page").AddComponent<GUIPlane>();
 		plane.texture = new Texture2D(512, 256) { name = "Page" };
+		plane.cropRectangle = new Rect(128, 64, 100, 100);
 		plane.Init();
 		Mesh mesh = plane.GetComponent<MeshFilter>().sharedMesh;
 		Assert.Equal(new[] { new Vector3(-256, 128, 0), new Vector3(256, 128, 0), new Vector3(-256, -128, 0), new Vector3(256, -128, 0) }, mesh.vertices);

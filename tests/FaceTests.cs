@@ -131,6 +131,20 @@ public class MaraGUITests : FaceTest
 	}
 
 	[Fact]
+	public void PresetListsThatFitTheScreenAreStillDrawnAndPickable()
+	{
+		Screen.SetResolution(2048, 768, true);
+		OpenFace();
+		Click("Surprised");
+		Host.RunFrames(40);
+		Assert.Equal(new[] { 0f, 1f, 1f }, face.morpherMesh.morphValues);
+		ClickButton("Divider", 1);
+		Click("O");
+		Host.RunFrames(40);
+		Assert.Equal(new[] { 0f, 0.6f, 0f }, face.morpherMesh.morphValues);
+	}
+
+	[Fact]
 	public void MaterialSwitchSwapsTheFaceMaterialAndBack()
 	{
 		OpenFace();

@@ -36,6 +36,8 @@ public class GUIPlane : MonoBehaviour
 	{
 		if (this.texture != null)
 		{
+			this.cropRectangle.x = 0f;
+			this.cropRectangle.y = 0f;
 			this.cropRectangle.width = (float)this.texture.width;
 			this.cropRectangle.height = (float)this.texture.height;
 			this.targetSize.x = (float)this.texture.width;

@@ -552,6 +552,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		bottomLeftButtonRect = new UnityEngine.Rect(0f, 0f, GUIStyles.bottomScrollButtons.fixedWidth, bottomListGlobalRect.height);
 		bottomRightButtonRect = new UnityEngine.Rect(bottomListGlobalRect.width-GUIStyles.bottomScrollButtons.fixedWidth, 0f, GUIStyles.bottomScrollButtons.fixedWidth, bottomListGlobalRect.height);
 		currentExpression = -1;
+		oldExpression = -1;
 		// Width is n buttons plus n-1 gaps of the larger side margin. Example: 5 buttons of 100
 		// with a margin of 10 gives 540.
 		expressionsRect = new UnityEngine.Rect(0f, 0f, ((expressionNames.Length*GUIStyles.presetButtons.fixedWidth)+((expressionNames.Length-1)*UnityEngine.Mathf.Max(GUIStyles.presetButtons.margin.right, GUIStyles.presetButtons.margin.left))), (float)GUIStyles.presetButtons.fixedHeight);
@@ -559,6 +560,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		sliderNeededForEmotions = (expressionsRect.width)>(bottomListGlobalRect.width);
 		UnityEngine.Debug.Log("Need bottom slider for emotions ? "+sliderNeededForEmotions);
 		currentViseme = -1;
+		oldViseme = -1;
 		visemesRect = new UnityEngine.Rect(0f, 0f, ((phonemesNames.Length*GUIStyles.presetButtons.fixedWidth)+((phonemesNames.Length-1)*UnityEngine.Mathf.Max(GUIStyles.presetButtons.margin.right, GUIStyles.presetButtons.margin.left))), (float)GUIStyles.presetButtons.fixedHeight);
 		sliderNeededForVisemes = (visemesRect.width)>(bottomListGlobalRect.width);
 		UnityEngine.Debug.Log("Need bottom slider for visemes ? "+sliderNeededForVisemes);
@@ -733,37 +735,34 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		if ((currentPresets) == (EXPRESSION))
 		{
 			UnityEngine.GUI.BeginGroup(bottomListGlobalRect);
-			if (sliderNeededForEmotions)
+			// The list may scroll left only until its right end meets the visible edge, and
+			// never past 0; a list that fits stays at 0.
+			expressionsRect.x = UnityEngine.Mathf.Clamp(expressionsRect.x, UnityEngine.Mathf.Min(-expressionsRect.width+bottomListDisplayRect.width, 0f), 0f);
+			UnityEngine.GUI.BeginGroup(bottomListDisplayRect);
+			if (swipingBottom)
 			{
-				// The list may scroll left only until its right end meets the visible edge, and
-				// never past 0.
-				expressionsRect.x = UnityEngine.Mathf.Clamp(expressionsRect.x, (float)(-expressionsRect.width+bottomListDisplayRect.width), 0f);
-				UnityEngine.GUI.BeginGroup(bottomListDisplayRect);
-				if (swipingBottom)
-				{
-					UnityEngine.GUI.Toolbar(expressionsRect, currentExpression, expressionNames, GUIStyles.presetButtons);
-				}
-				else
-				{
-					currentExpression = UnityEngine.GUI.Toolbar(expressionsRect, currentExpression, expressionNames, GUIStyles.presetButtons);
-				}
-				// Picking a new emotion clears any viseme selection, and the other way round
-				// below, so only one preset drives the face.
-				if (oldExpression != currentExpression)
-				{
-					currentViseme = -1;
-					oldViseme = -1;
-					oldExpression = currentExpression;
-					InitSmoothSwitch(expressions[currentExpression].morphTargetsValues);
-				}
-				UnityEngine.GUI.EndGroup();
-				if (!((scrollTimer)>=(scrollTime)))
-				{
-					// Eases toward the scroll target. The step grows with the square root of
-					// elapsed over scrollTime.
-					expressionsRect.x = expressionsRect.x+((expressionsRectTarget-expressionsRect.x)*UnityEngine.Mathf.Pow((((scrollTimer)/(scrollTime))), 0.5f));
-					scrollTimer += UnityEngine.Time.deltaTime;
-				}
+				UnityEngine.GUI.Toolbar(expressionsRect, currentExpression, expressionNames, GUIStyles.presetButtons);
+			}
+			else
+			{
+				currentExpression = UnityEngine.GUI.Toolbar(expressionsRect, currentExpression, expressionNames, GUIStyles.presetButtons);
+			}
+			// Picking a new emotion clears any viseme selection, and the other way round
+			// below, so only one preset drives the face.
+			if (oldExpression != currentExpression)
+			{
+				currentViseme = -1;
+				oldViseme = -1;
+				oldExpression = currentExpression;
+				InitSmoothSwitch(expressions[currentExpression].morphTargetsValues);
+			}
+			UnityEngine.GUI.EndGroup();
+			if (!((scrollTimer)>=(scrollTime)))
+			{
+				// Eases toward the scroll target. The step grows with the square root of
+				// elapsed over scrollTime.
+				expressionsRect.x = expressionsRect.x+((expressionsRectTarget-expressionsRect.x)*UnityEngine.Mathf.Pow((((scrollTimer)/(scrollTime))), 0.5f));
+				scrollTimer += UnityEngine.Time.deltaTime;
 			}
 			UnityEngine.GUI.EndGroup();
 			if (sliderNeededForEmotions)
@@ -781,35 +780,32 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		else if ((currentPresets) == (VISEME))
 		{
 			UnityEngine.GUI.BeginGroup(bottomListGlobalRect);
-			if (sliderNeededForVisemes)
+			visemesRect.x = UnityEngine.Mathf.Clamp(visemesRect.x, UnityEngine.Mathf.Min(-visemesRect.width+bottomListDisplayRect.width, 0f), 0f);
+			UnityEngine.GUI.BeginGroup(bottomListDisplayRect);
+			if (swipingBottom || liteVersion)
 			{
-				visemesRect.x = UnityEngine.Mathf.Clamp(visemesRect.x, (float)(-visemesRect.width+bottomListDisplayRect.width), 0f);
-				UnityEngine.GUI.BeginGroup(bottomListDisplayRect);
-				if (swipingBottom || liteVersion)
-				{
-					UnityEngine.GUI.Toolbar(visemesRect, currentViseme, phonemesNames, GUIStyles.presetButtons);
-				}
-				else
-				{
-					currentViseme = UnityEngine.GUI.Toolbar(visemesRect, currentViseme, phonemesNames, GUIStyles.presetButtons);
-				}
-				if (oldViseme != currentViseme)
-				{
-					currentExpression = -1;
-					oldExpression = -1;
-					oldViseme = currentViseme;
-					InitSmoothSwitch(phonemes[currentViseme].morphTargetsValues);
-				}
-				UnityEngine.GUI.EndGroup();
-				if (liteVersion)
-				{
-					UnityEngine.GUI.Label(bottomListDisplayRect, "full version only", lightLabelStyle);
-				}
-				if (!((scrollTimer)>=(scrollTime)))
-				{
-					visemesRect.x = visemesRect.x+((visemesRectTarget-visemesRect.x)*UnityEngine.Mathf.Pow((((scrollTimer)/(scrollTime))), 0.5f));
-					scrollTimer += UnityEngine.Time.deltaTime;
-				}
+				UnityEngine.GUI.Toolbar(visemesRect, currentViseme, phonemesNames, GUIStyles.presetButtons);
+			}
+			else
+			{
+				currentViseme = UnityEngine.GUI.Toolbar(visemesRect, currentViseme, phonemesNames, GUIStyles.presetButtons);
+			}
+			if (oldViseme != currentViseme)
+			{
+				currentExpression = -1;
+				oldExpression = -1;
+				oldViseme = currentViseme;
+				InitSmoothSwitch(phonemes[currentViseme].morphTargetsValues);
+			}
+			UnityEngine.GUI.EndGroup();
+			if (liteVersion)
+			{
+				UnityEngine.GUI.Label(bottomListDisplayRect, "full version only", lightLabelStyle);
+			}
+			if (!((scrollTimer)>=(scrollTime)))
+			{
+				visemesRect.x = visemesRect.x+((visemesRectTarget-visemesRect.x)*UnityEngine.Mathf.Pow((((scrollTimer)/(scrollTime))), 0.5f));
+				scrollTimer += UnityEngine.Time.deltaTime;
 			}
 			UnityEngine.GUI.EndGroup();
 			if (sliderNeededForVisemes)
@@ -829,7 +825,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 
 	public virtual void ToggleSliders()
 	{
-		if (!showSliders)
+		if (!showSliders || (slidersTransition) == (HIDE))
 		{
 			showSliders = true;
 			slidersTransition = SHOW;
@@ -912,7 +908,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		if ((currentPresets) == (EXPRESSION))
 		{
 			currentPresets = VISEME;
-			if (sliderNeededForEmotions)
+			if (sliderNeededForVisemes)
 			{
 				bottomListGlobalRect = bottomListGlobalRect_slider;
 			}
@@ -924,7 +920,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		else if ((currentPresets) == (VISEME))
 		{
 			currentPresets = EXPRESSION;
-			if (sliderNeededForVisemes)
+			if (sliderNeededForEmotions)
 			{
 				bottomListGlobalRect = bottomListGlobalRect_slider;
 			}

@@ -18,10 +18,10 @@ public class debug : MonoBehaviour {
 		if(fpsFrames < fpsSmooth)  fpsTime += Time.deltaTime;
 		else{
 			// Averages over fpsSmooth frames; e.g. 10 frames in 0.2 s gives 50 FPS. The frame that
-			// resets does not add its delta time.
+			// resets starts the next window with its delta time.
 			fps = fpsSmooth / fpsTime;
 			fpsFrames = 0;
-			fpsTime = 0;
+			fpsTime = Time.deltaTime;
 		}
 		fpsFrames ++;
 	}
