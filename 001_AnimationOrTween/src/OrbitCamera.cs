@@ -71,8 +71,8 @@ public Transform cam;
     }
 
 /// <summary>
-/// One flag per touch index, for the first five touches. It is set when a touch begins inside a blocked area and cleared when
-/// it ends. The mouse reuses slot 0.
+/// One flag per touch index, for the first five touches. It is set when a touch begins inside a
+/// blocked area and cleared when it ends. The mouse reuses slot 0.
 /// </summary>
 bool[] inputTouchRejected = new bool[5];
     void Update() {
