@@ -20,15 +20,15 @@ public class DrawGrid : MonoBehaviour {
         GL.Color( Color.red );
 		// Integer division gives whole 64-pixel cells, e.g. height 480 yields 7 lines spaced 1/7
 		// apart, not exactly 64 pixels.
-		int aspectRatio = Screen.height/gridPixelSize;
-		for(int i=0; i<aspectRatio; i++){
-			float t = (float)i/aspectRatio;
+		int lineCount = Screen.height/gridPixelSize;
+		for(int i=0; i<lineCount; i++){
+			float t = (float)i/lineCount;
 			GL.Vertex(new Vector3(0, t, 0));
 			GL.Vertex(new Vector3(1, t, 0));
 		}
-		aspectRatio = Screen.width/gridPixelSize;
-		for(int i=0; i<aspectRatio; i++){
-			float t = (float)i/aspectRatio;
+		lineCount = Screen.width/gridPixelSize;
+		for(int i=0; i<lineCount; i++){
+			float t = (float)i/lineCount;
 			GL.Vertex(new Vector3(t, 0, 0));
 			GL.Vertex(new Vector3(t, 1, 0));
 		}

@@ -14,8 +14,8 @@ public class LightUI : UIInterface {
 		lightOrbitCamera.Lock();
 		lightOrbitCamera.DisableCameraPan();
 		
-		GameObject aa = GameObject.Find("Interface");
-		lightModeOverlay = aa.GetComponent<LightModeOverlay>();
+		GameObject interfaceObject = GameObject.Find("Interface");
+		lightModeOverlay = interfaceObject.GetComponent<LightModeOverlay>();
 		
 		// Save and load of the light camera position run whether or not this mode is current.
 		VldSave.SaveEvent += new VldSave.VldSaveEventHandler(OnSave);

@@ -123,20 +123,19 @@ if (Input.touchCount == 1 && !inputTouchRejected[0])
             {
 				if (useDistance)
                {
-                    // prevTouchDelta holds the current separation and preTouchDelta the previous
-                    // one. zoomMag is positive when the fingers spread.
-                    Vector2 prevTouchDelta = 
+                    // zoomMag is positive when the fingers spread.
+                    Vector2 touchDelta = 
                         (touch0.position - touch1.position);
 
                     Vector2 touch0PrevPosition = (
                         touch0.position - touch0.deltaPosition);
                     Vector2 touch1PrevPosition = (
                         touch1.position - touch1.deltaPosition);
-                    Vector2 preTouchDelta = (
+                    Vector2 prevTouchDelta = (
                         touch0PrevPosition - touch1PrevPosition);
 
-                    float zoomMag = (prevTouchDelta.magnitude
-                        - preTouchDelta.magnitude);
+                    float zoomMag = (touchDelta.magnitude
+                        - prevTouchDelta.magnitude);
 
                     // The zoom is proportional: a 4 px spread gives a factor of 1 - 0.2 = 0.8.
                     distance *= (1 - 0.05f * zoomMag);
@@ -248,9 +247,9 @@ if (Input.touchCount == 1 && !inputTouchRejected[0])
         exclusionRectHandlers.Clear();
     }
 
-	public void AddInputInclusionRect(Rect inlclusionRect)
+	public void AddInputInclusionRect(Rect inclusionRect)
 	{
-		this.inclusionRects.Add(inlclusionRect);
+		this.inclusionRects.Add(inclusionRect);
 	}
 	
 	public void FlushInputInclusionRect()

@@ -10,7 +10,7 @@ public class UIElements {
     private float controlRevealSpeed;
     private float controlHideDistance;
     private float goalControlHideDistance;
-    private float controHidingTimer;
+    private float controlHidingTimer;
     private float buttonWidth =80f;
     private float buttonHeight = 50f;
     private float arrowWidth = 38f;
@@ -66,9 +66,9 @@ public class UIElements {
         // input, so a press always starts the reveal.
         if (!Input.anyKey)
         {
-            controHidingTimer += Time.deltaTime;
+            controlHidingTimer += Time.deltaTime;
         }
-        if (controHidingTimer >= TimeForControlToHide) {// Hides after /f seconds inactivity
+        if (controlHidingTimer >= TimeForControlToHide) {// Hides after /f seconds inactivity
             if (goalControlHideDistance < controlHideOffset) {
                 // Can overshoot controlHideOffset by one frame's step; the hidden position is only
                 // approximately the offset.
@@ -87,7 +87,7 @@ public class UIElements {
         controlHideDistance = Mathf.Lerp(controlHideDistance, goalControlHideDistance, Time.deltaTime * 150f);
         if (Input.anyKey)
         {
-            controHidingTimer = 0;
+            controlHidingTimer = 0;
         }
     }
 

@@ -141,7 +141,7 @@ public class VldSave
         SaveEvent(this, tmpVldSaveData);
 
         // Slot is appended to a fixed "00" prefix, so slot 12 gives vldsavedata.0012.
-        String filename = GetiPhoneDocumentsPath() + "/vldsavedata.00" + slot;
+        String filename = GetPersistentDataPath() + "/vldsavedata.00" + slot;
 
         // FileMode.Create overwrites any previous save in this slot.
         Stream stream = File.Open(filename, FileMode.Create);
@@ -158,7 +158,7 @@ public class VldSave
     ///</summary>
     public VldSaveData Load(int slot) {
 
-        String filename = GetiPhoneDocumentsPath() + "/vldsavedata.00" + slot;
+        String filename = GetPersistentDataPath() + "/vldsavedata.00" + slot;
         // A missing slot returns null and raises no LoadEvent.
         if (!File.Exists(filename))
         {
@@ -193,7 +193,7 @@ public class VldSave
         // Deleting an absent slot is a no-op.
         if (!IsSaveDataAvailable(slot))
             return;
-        String filename = GetiPhoneDocumentsPath() + "/vldsavedata.00" + slot;
+        String filename = GetPersistentDataPath() + "/vldsavedata.00" + slot;
         File.Delete(filename);
     }
 
@@ -202,13 +202,10 @@ public class VldSave
     ///</summary>
     public bool IsSaveDataAvailable(int slot) {
 
-        String filename = GetiPhoneDocumentsPath() + "/vldsavedata.00" + slot;
+        String filename = GetPersistentDataPath() + "/vldsavedata.00" + slot;
         return File.Exists(filename);
     }
-    /// <summary>
-    /// Despite the name, this is the platform's persistent data folder on every platform.
-    /// </summary>
-    private static String GetiPhoneDocumentsPath()
+    private static String GetPersistentDataPath()
     {
             return Application.persistentDataPath;
     }
