@@ -188,11 +188,10 @@ public class MainUI : MonoBehaviour
 		}
 
 		// Attempt to load existing camera save shortcuts
-		for (int slot = 0; slot < 3; slot++) {
-			string filePath;
+		for (int slot = 0; slot < cameraButtonCapture.Length; slot++) {
 			// Slot n maps to "CameraCapture" followed by n and ".png", e.g. slot 2 gives
 			// CameraCapture2.png in the persistent data folder.
-			filePath = Application.persistentDataPath + "/" + cameraCaptureFilename.Replace("$", slot.ToString());
+			string filePath = Application.persistentDataPath + "/" + cameraCaptureFilename.Replace("$", slot.ToString());
 			if ( File.Exists(filePath) ) {
 				byte[] fileData = File.ReadAllBytes(filePath);
 				// The 4x4 size is only a placeholder; LoadImage replaces it with the PNG's own
@@ -276,7 +275,7 @@ public class MainUI : MonoBehaviour
 		if (gridMode)
 			gridButton = gridButtonOn;
 					
-		if (GUI.Button(uiElements.GetGridButtonRect(), (Texture2D)gridButton, vldGUIStyle)) {
+		if (GUI.Button(uiElements.GetGridButtonRect(), gridButton, vldGUIStyle)) {
 			gridMode = !gridMode;
 			SetGridModeActive(gridMode);
 		}
@@ -285,7 +284,7 @@ public class MainUI : MonoBehaviour
 		if (interfaceMode == InterfaceMode.Light)
 			lightButton = lightButtonOn;
 		
-		if (GUI.Button(uiElements.GetLightButtonRect(), (Texture2D)lightButton, vldGUIStyle)) {
+		if (GUI.Button(uiElements.GetLightButtonRect(), lightButton, vldGUIStyle)) {
 			LightMode();
 		}
 				
@@ -297,8 +296,7 @@ public class MainUI : MonoBehaviour
 		if (GUI.Button(uiElements.GetLayerButtonRect(3), layerButton4, vldGUIStyle)) {
 			silouhetteMode = !silouhetteMode;
 			
-			GameObject	reference;
-			reference = GameObject.Find("Models"); // Root
+			GameObject	reference = GameObject.Find("Models"); // Root
 
 			if (silouhetteMode == true)	{
 				Silhouette.SetSilhouetteMode(reference);
@@ -470,7 +468,7 @@ public class MainUI : MonoBehaviour
 			interfaceMode = InterfaceMode.Main;
 		} else {
 			GameObject interfaceObject = GameObject.Find("Interface");
-			currentInterface = (UIInterface) interfaceObject.GetComponent<LightUI>();
+			currentInterface = interfaceObject.GetComponent<LightUI>();
 			currentInterface.Connect();
 			interfaceMode = InterfaceMode.Light;
 		}
@@ -530,8 +528,7 @@ public class MainUI : MonoBehaviour
 		audio.PlayOneShot(snapshotSoundClip);
 		
 		// Map current model colour manager configuration to additional textures. 
-		GameObject	reference;
-		reference = GameObject.Find("Models"); // Root
+		GameObject	reference = GameObject.Find("Models"); // Root
 		
 		// Turn off horizontal lines to make appropriate thumbnail
 		if (silouhetteMode) {
@@ -577,15 +574,10 @@ public class MainUI : MonoBehaviour
 	bool IntersectCameraButton(int slot, Vector2 controlPosition) {
 		Rect buttonRect = uiElements.GetCameraButtonRect(slot);
 		
-		bool rtn = false;
-		
-		if ( controlPosition.x >= buttonRect.x && 
+		return controlPosition.x >= buttonRect.x && 
 			controlPosition.x <= buttonRect.x + buttonRect.width &&
 			controlPosition.y >= buttonRect.y &&
-			controlPosition.y <= buttonRect.y + buttonRect.height ) {
-			rtn = true;
-		}
-		return rtn;
+			controlPosition.y <= buttonRect.y + buttonRect.height;
 	}
 	
 	// Returns the updated pressed frame count; saves the slot once the button has been held long enough
@@ -605,8 +597,7 @@ public class MainUI : MonoBehaviour
 	}
 	
 	Vector2 GetControlPosition() {
-		Vector2 controlPosition;
-		controlPosition = new Vector2();
+		Vector2 controlPosition = new Vector2();
 		
 		// Normalize input position
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {

@@ -64,7 +64,7 @@ public Transform cam;
         cameraPanY = originalCameraPanY = cam.localPosition.y;
 
 		targetPositionY = originalTargetPositionY = target.position.y;
-        for(int i = 0; i < 5; i++)
+        for(int i = 0; i < inputTouchRejected.Length; i++)
         {
             inputTouchRejected[i] = false;
         }

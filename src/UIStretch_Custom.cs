@@ -74,7 +74,7 @@ public class UIStretch_Custom : MonoBehaviour
     /// </summary>
     private void GetRatio()
     {
-        sprite = (UISprite)gameObject.GetComponent<UISprite>();
+        sprite = gameObject.GetComponent<UISprite>();
         Texture tex = sprite.mainTexture;
         if (tex != null)
         {

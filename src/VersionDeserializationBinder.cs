@@ -12,11 +12,10 @@ public sealed class VersionDeserializationBinder : SerializationBinder
         // Empty names fall through to null, leaving default resolution.
         if (!String.IsNullOrEmpty(assemblyName) && !String.IsNullOrEmpty(typeName))
         {
-            Type typeToDeserialize = null;
             // The stored assembly name is replaced with the current one.
             assemblyName = Assembly.GetExecutingAssembly().FullName;
             // The following line of code returns the type.
-            typeToDeserialize = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+            Type typeToDeserialize = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
             // Only save data may be read back
             if (typeToDeserialize != typeof(VldSaveData))
             {

@@ -29,7 +29,7 @@ class VldGUI : GUI {
 	}
 	
 	public static void Init(){
-		for(int i=0; i<20; i++){
+		for(int i=0; i<buttonAlpha.Length; i++){
 			buttonAlpha[i] = 0;
 		}
 	}

@@ -165,7 +165,7 @@ public class VldSave
             return null;
         }
 
-        VldSaveData tmpVldSaveData = new VldSaveData();
+        VldSaveData tmpVldSaveData;
 
         Stream stream = File.Open(filename, FileMode.Open);
         BinaryFormatter binaryFormatter = new BinaryFormatter();
