@@ -6,14 +6,14 @@ public class CursorBehavior : MonoBehaviour {
 
 	public Collider cursorObj;
 	
-	private Vector3 camInpuScale;
+	private Vector3 camInputScale;
 
 	void Start () {
-		camInpuScale = new Vector3(1,1,1);
+		camInputScale = new Vector3(1,1,1);
         // World units per pixel of the main orthographic camera; both axes work out to
         // 2*orthographicSize/Screen.height.
-        camInpuScale.y = 2 * Camera.main.orthographicSize / Screen.height;
-        camInpuScale.x = 2 * (Camera.main.orthographicSize * Screen.width / Screen.height) / Screen.width;
+        camInputScale.y = 2 * Camera.main.orthographicSize / Screen.height;
+        camInputScale.x = 2 * (Camera.main.orthographicSize * Screen.width / Screen.height) / Screen.width;
 	}
 
 	void Update () {
@@ -36,9 +36,9 @@ public class CursorBehavior : MonoBehaviour {
 		){
 			
 			// Pixels are measured from the screen centre, then scaled to world units.
-			cursorObj.transform.localPosition = Vector3.Scale(camInpuScale, new Vector3(-Screen.width*.5f + Input.mousePosition.x, -Screen.height*.5f + Input.mousePosition.y,0));
+			cursorObj.transform.localPosition = Vector3.Scale(camInputScale, new Vector3(-Screen.width*.5f + Input.mousePosition.x, -Screen.height*.5f + Input.mousePosition.y,0));
 		}
-		else cursorObj.transform.localPosition = Vector3.Scale(camInpuScale, new Vector3(Screen.width, Screen.height,0) );
+		else cursorObj.transform.localPosition = Vector3.Scale(camInputScale, new Vector3(Screen.width, Screen.height,0) );
 	}
 	
 	public virtual void UpdateTouchPos()
@@ -46,7 +46,7 @@ public class CursorBehavior : MonoBehaviour {
 		// Touch positions are measured from the screen centre and scaled to world units as mouse
 		// positions are; with no touch the cursor is parked off screen.
 		if(Input.touchCount > 0)
-		cursorObj.transform.localPosition = Vector3.Scale(camInpuScale, new Vector3(-Screen.width*.5f + Input.touches[0].position.x, -Screen.height*.5f + Input.touches[0].position.y,0));
-        else  cursorObj.transform.localPosition = Vector3.Scale(camInpuScale, new Vector3(Screen.width, Screen.height, 0) );
+		cursorObj.transform.localPosition = Vector3.Scale(camInputScale, new Vector3(-Screen.width*.5f + Input.touches[0].position.x, -Screen.height*.5f + Input.touches[0].position.y,0));
+        else  cursorObj.transform.localPosition = Vector3.Scale(camInputScale, new Vector3(Screen.width, Screen.height, 0) );
 	}
 }

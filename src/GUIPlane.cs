@@ -54,8 +54,8 @@ public class GUIPlane : MonoBehaviour
 	{
 		Mesh mesh = new Mesh();
 		mesh.name = this.gameObject.name;
-		MeshFilter component = (MeshFilter)this.gameObject.GetComponent(typeof(MeshFilter));
-		component.sharedMesh = mesh;
+		MeshFilter meshFilter = (MeshFilter)this.gameObject.GetComponent(typeof(MeshFilter));
+		meshFilter.sharedMesh = mesh;
 		this.RefreshMesh();
 	}
 
@@ -68,10 +68,10 @@ public class GUIPlane : MonoBehaviour
 		MeshFilter meshFilter = (MeshFilter)this.gameObject.GetComponent(typeof(MeshFilter));
 		// Each row holds x-left, x-right, y-top and y-bottom as fractions of targetSize. For
 		// MiddleCenter with a 512x512 size, x runs from -256 to 256 and y from 256 to -256.
-		float[] array = null;
+		float[] edges = null;
 		if (this.anchor == TextAnchor.UpperLeft)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				0f,
 				1f,
@@ -81,7 +81,7 @@ public class GUIPlane : MonoBehaviour
 		}
 		if (this.anchor == TextAnchor.UpperCenter)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				-0.5f,
 				0.5f,
@@ -91,7 +91,7 @@ public class GUIPlane : MonoBehaviour
 		}
 		if (this.anchor == TextAnchor.UpperRight)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				-1f,
 				0f,
@@ -101,7 +101,7 @@ public class GUIPlane : MonoBehaviour
 		}
 		if (this.anchor == TextAnchor.MiddleLeft)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				0f,
 				1f,
@@ -111,7 +111,7 @@ public class GUIPlane : MonoBehaviour
 		}
 		if (this.anchor == TextAnchor.MiddleCenter)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				-0.5f,
 				0.5f,
@@ -121,7 +121,7 @@ public class GUIPlane : MonoBehaviour
 		}
 		if (this.anchor == TextAnchor.MiddleRight)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				-1f,
 				0f,
@@ -131,7 +131,7 @@ public class GUIPlane : MonoBehaviour
 		}
 		if (this.anchor == TextAnchor.LowerLeft)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				0f,
 				1f,
@@ -141,7 +141,7 @@ public class GUIPlane : MonoBehaviour
 		}
 		if (this.anchor == TextAnchor.LowerCenter)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				-0.5f,
 				0.5f,
@@ -151,7 +151,7 @@ public class GUIPlane : MonoBehaviour
 		}
 		if (this.anchor == TextAnchor.LowerRight)
 		{
-			array = new float[]
+			edges = new float[]
 			{
 				-1f,
 				0f,
@@ -163,10 +163,10 @@ public class GUIPlane : MonoBehaviour
 		// below depend on this order.
 		meshFilter.sharedMesh.vertices = new Vector3[]
 		{
-			new Vector3(array[0] * this.targetSize.x, array[2] * this.targetSize.y, 0f),
-			new Vector3(array[1] * this.targetSize.x, array[2] * this.targetSize.y, 0f),
-			new Vector3(array[0] * this.targetSize.x, array[3] * this.targetSize.y, 0f),
-			new Vector3(array[1] * this.targetSize.x, array[3] * this.targetSize.y, 0f)
+			new Vector3(edges[0] * this.targetSize.x, edges[2] * this.targetSize.y, 0f),
+			new Vector3(edges[1] * this.targetSize.x, edges[2] * this.targetSize.y, 0f),
+			new Vector3(edges[0] * this.targetSize.x, edges[3] * this.targetSize.y, 0f),
+			new Vector3(edges[1] * this.targetSize.x, edges[3] * this.targetSize.y, 0f)
 		};
 		meshFilter.sharedMesh.triangles = new int[]
 		{

@@ -55,19 +55,15 @@ public class SlideshowCtrl : MonoBehaviour
 			if(Mathf.Abs(posDiff) < transitionSpeed)
 			{
 				Vector3 temp  = transform.localPosition;
-				float temporaryVariable2;
-				temp.x = (temporaryVariable2 = -currentScreen * imagesWidth);
-				Vector3 temporaryVariable = temp;
-				transform.localPosition = temporaryVariable = temp;
+				temp.x = -currentScreen * imagesWidth;
+				transform.localPosition = temp;
 
 			}
 			else
 			{
-				Vector3 temp3  = transform.localPosition;
-				float temporaryVariable4;
-				temp3.x = (temporaryVariable4 = transform.localPosition.x - Mathf.Sign(posDiff) * transitionSpeed);
-				Vector3 temporaryVariable3 = temp3;
-				transform.localPosition = temporaryVariable3 = temp3;
+				Vector3 temp  = transform.localPosition;
+				temp.x = transform.localPosition.x - Mathf.Sign(posDiff) * transitionSpeed;
+				transform.localPosition = temp;
 
 			}
 		}

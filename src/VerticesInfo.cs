@@ -4,7 +4,7 @@ using UnityEngine;
 public class  VerticesInfo {
 	
 	/// <summary>
-	/// Animated weight that MorpherAnimator reads each frame.
+	/// The vertex the deltas below apply to.
 	/// </summary>
 	public int			index;
 	public Vector3		diff;
