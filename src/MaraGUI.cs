@@ -304,7 +304,6 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		int i = default(int);
 		// Each morph target, "_SPACE_" entries included, takes one row of morphSliderHeight in the
 		// right column.
 		rightSlidersTotalHeight = morphSliderHeight*morphTargetsNames.Length;
@@ -331,14 +330,12 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		bottomExpressionsRect = new UnityEngine.Rect(0f, 0f, (float)(expressionButtonWidth*expressions.Length), (float)bottomZoneHeight);
 		bottomPhonemesRect = new UnityEngine.Rect(0f, 0f, (float)(expressionButtonWidth*phonemes.Length), (float)bottomZoneHeight);
 		expressionNames = new string[expressions.Length];
-		i = 0;
-		for (; i < expressions.Length; i++)
+		for (int i = 0; i < expressions.Length; i++)
 		{
 			expressionNames[i] = expressions[i].name;
 		}
 		phonemesNames = new string[phonemes.Length];
-		i = 0;
-		for (; i < phonemes.Length; i++)
+		for (int i = 0; i < phonemes.Length; i++)
 		{
 			phonemesNames[i] = phonemes[i].name;
 		}
@@ -351,8 +348,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		morphTargetsCurrentValues = new float[morphTargetsNames.Length];
 		neutralValues = new float[morphTargetsNames.Length];
 		MorphTarget target = null;
-		i = 0;
-		for (; i < morphTargetsNames.Length; i++)
+		for (int i = 0; i < morphTargetsNames.Length; i++)
 		{
 			// "_SPACE_" entries are gaps in the slider row with no morph target behind them. Their
 			// slots in the index, min, max and neutral arrays stay zero, and every loop over morph
@@ -389,9 +385,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void InitSmoothSwitch(float[] targetValues)
 	{
-		int i = 0;
-		i = 0;
-		for (; i<morphTargetsNames.Length; i++)
+		for (int i = 0; i<morphTargetsNames.Length; i++)
 		{
 			if (morphTargetsNames[i] != "_SPACE_")
 			{
@@ -414,11 +408,9 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void UpdateSmoothSwitch()
 	{
-		int i = default(int);
 		if ((switchAnimTime) >= (switchAnimDuration))
 		{
-			i = 0;
-			for (; i < morphTargetsNames.Length; i++)
+			for (int i = 0; i < morphTargetsNames.Length; i++)
 			{
 				if (morphTargetsNames[i] != "_SPACE_")
 				{
@@ -432,8 +424,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		else
 		{
 			switchAnimTime += UnityEngine.Time.deltaTime;
-			i = 0;
-			for (; i < morphTargetsNames.Length; i++)
+			for (int i = 0; i < morphTargetsNames.Length; i++)
 			{
 				if (morphTargetsNames[i] != "_SPACE_")
 				{
@@ -483,7 +474,6 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void GUIInit()
 	{
-		int i = default(int);
 		clearStyle = new UnityEngine.GUIStyle();
 		clearStyle.alignment = UnityEngine.TextAnchor.MiddleCenter;
 		clearStyle.clipping = UnityEngine.TextClipping.Overflow;
@@ -507,8 +497,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		morphSlidersRectList = new UnityEngine.Rect[morphTargetsNames.Length];
 		UnityEngine.Rect sliderRect = morphSlidersBaseRect;
 		sliderRect.width = 0f;
-		i = 0;
-		for (; i < morphTargetsNames.Length; i++)
+		for (int i = 0; i < morphTargetsNames.Length; i++)
 		{
 			if (morphTargetsNames[i] != "_SPACE_")
 			{
@@ -587,7 +576,6 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			GUIInit();
 			guiInitiated = true;
 		}
-		int i = default(int);
 		// Touch handling runs before drawing, so swipe flags set this frame already lock the
 		// controls below.
 		TouchGestures();
@@ -607,12 +595,11 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			tmpRect.y = (topWheelRect.height-GUIStyles.morphSlidersWheelMark.fixedHeight)*0.5f;
 			tmpRect.width = (float)GUIStyles.morphSlidersWheelMark.fixedWidth;
 			tmpRect.height = (float)GUIStyles.morphSlidersWheelMark.fixedHeight;
-			i = 0;
-			for (; i < GUIStyles.marksOnWheel; i++)
+			for (int i = 0; i < GUIStyles.marksOnWheel; i++)
 			{
 				// Marks are spaced evenly on a half circle and projected through cosine, so they
 				// crowd toward the edges like a turning drum.
-				tmpRect.x = (UnityEngine.Mathf.Cos(1*(i+wheelOffset)/GUIStyles.marksOnWheel*3.14159274f)*0.5f+0.5f)*topWheelRect.width;
+				tmpRect.x = (UnityEngine.Mathf.Cos(1*(i+wheelOffset)/GUIStyles.marksOnWheel*UnityEngine.Mathf.PI)*0.5f+0.5f)*topWheelRect.width;
 				UnityEngine.GUI.Box(tmpRect, string.Empty, GUIStyles.morphSlidersWheelMark);
 			}
 			UnityEngine.GUI.EndGroup();
@@ -621,8 +608,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			UnityEngine.GUI.BeginGroup(morphSlidersBG, GUIStyles.morphSlidersBG);
 			UnityEngine.GUI.BeginGroup(morphSlidersTotalRect, clearStyle);
 			tmpRect = morphSlidersNameSingleRect;
-			i = 0;
-			for (; i < morphTargetsNames.Length; i++)
+			for (int i = 0; i < morphTargetsNames.Length; i++)
 			{
 				UnityEngine.GUI.BeginGroup(morphSlidersRectList[i]);
 				if (morphTargetsNames[i] != "_SPACE_")
@@ -645,8 +631,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 				UnityEngine.GUI.EndGroup();
 			}
 			UnityEngine.GUI.EndGroup();
-			i = 0;
-			for (; i < morphTargetsNames.Length; i++)
+			for (int i = 0; i < morphTargetsNames.Length; i++)
 			{
 				if (morphTargetsNames[i] != "_SPACE_")
 				{
@@ -878,11 +863,9 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 
 	public virtual void SwitchMaterial()
 	{
-		int i = 0;
 		if (displaySkin)
 		{
-			i = 0;
-			for (; i < matObjects.Length; i++)
+			for (int i = 0; i < matObjects.Length; i++)
 			{
 				matObjects[i].material = shadeMat;
 			}
@@ -890,8 +873,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			i = 0;
-			for (; i < matObjects.Length; i++)
+			for (int i = 0; i < matObjects.Length; i++)
 			{
 				matObjects[i].material = skinMat;
 			}
@@ -969,17 +951,17 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 					{
 						// Sine ease-out covering lastDeltaX over animTime, so the list coasts to a
 						// stop.
-						expressionsRect.x = animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*3.14159274f)*0.5f)));
+						expressionsRect.x = animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f)));
 					}
 					if ((currentPresets) == (VISEME))
 					{
-						visemesRect.x = animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*3.14159274f)*0.5f)));
+						visemesRect.x = animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f)));
 					}
 				}
 				if (swipingTop)
 				{
 					// The slider strip stays clamped between its right limit and the left padding.
-					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*3.14159274f)*0.5f))), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
+					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f))), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
 				}
 			}
 			else
@@ -1230,16 +1212,16 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 				{
 					if ((currentPresets) == (EXPRESSION))
 					{
-						expressionsRect.x = animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*3.14159274f)*0.5f)));
+						expressionsRect.x = animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f)));
 					}
 					if ((currentPresets) == (VISEME))
 					{
-						visemesRect.x = animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*3.14159274f)*0.5f)));
+						visemesRect.x = animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f)));
 					}
 				}
 				if (swipingTop)
 				{
-					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*3.14159274f)*0.5f))), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
+					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f))), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
 				}
 			}
 			else
@@ -1336,8 +1318,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 	public virtual void DrawMorphSliders(UnityEngine.Vector2 origin)
 	{
 		tmpRect = new UnityEngine.Rect(origin.x, origin.y, (float)morphSliderWidth, (float)morphSliderHeight);
-		int i = 0;
-		for (; i < morphTargetsNames.Length; i++)
+		for (int i = 0; i < morphTargetsNames.Length; i++)
 		{
 			tmpRect.y = origin.y+((i)*(morphSliderHeight));
 			if ((i) == (currentMorphTarget))
@@ -1383,23 +1364,18 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		// lockValues stays true for the whole blend.
 		lockValues = true;
 		float lapsedTime = 0f;
-		int k = 0;
-		float focusValue = 0f;
 		float[] initialValues = new float[morphTargetsNames.Length];
-		k = 0;
-		for (; k < morphTargetsNames.Length; k++)
+		for (int k = 0; k < morphTargetsNames.Length; k++)
 		{
 			if (morphTargetsNames[k] != "_SPACE_")
 			{
 				initialValues[k] = faceMorpher.morpherMesh.morphValues[morphTargetsCorrespondingIndexes[k]];
 			}
 		}
-		lapsedTime = 0f;
 		while (lapsedTime < switchTime)
 		{
-			focusValue = lapsedTime/switchTime;
-			k = 0;
-			for (; k < morphTargetsNames.Length; k++)
+			float focusValue = lapsedTime/switchTime;
+			for (int k = 0; k < morphTargetsNames.Length; k++)
 			{
 				if (morphTargetsNames[k] != "_SPACE_")
 				{
@@ -1411,8 +1387,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			yield return null;
 			lapsedTime += UnityEngine.Time.deltaTime;
 		}
-		k = 0;
-		for (; k < morphTargetsNames.Length; k++)
+		for (int k = 0; k < morphTargetsNames.Length; k++)
 		{
 			if (morphTargetsNames[k] != "_SPACE_")
 			{
