@@ -358,7 +358,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 				morphTargetsCurrentValues[i] = 0;
 				// The lookup table holds boxed values, so the index is unboxed as an int. A name
 				// missing from the table cannot be resolved here.
-				morphTargetsCorrespondingIndexes[i] = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(faceMorpher.targetsIndexTable[morphTargetsNames[i]]);
+				morphTargetsCorrespondingIndexes[i] = (int)faceMorpher.targetsIndexTable[morphTargetsNames[i]];
 				target = faceMorpher.GetTarget(morphTargetsCorrespondingIndexes[i]);
 				morphTargetsCorrespondingMin[i] = target.minApply;
 				morphTargetsCorrespondingMax[i] = target.maxApply;
