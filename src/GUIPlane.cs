@@ -38,10 +38,10 @@ public class GUIPlane : MonoBehaviour
 		{
 			this.cropRectangle.x = 0f;
 			this.cropRectangle.y = 0f;
-			this.cropRectangle.width = (float)this.texture.width;
-			this.cropRectangle.height = (float)this.texture.height;
-			this.targetSize.x = (float)this.texture.width;
-			this.targetSize.y = (float)this.texture.height;
+			this.cropRectangle.width = this.texture.width;
+			this.cropRectangle.height = this.texture.height;
+			this.targetSize.x = this.texture.width;
+			this.targetSize.y = this.texture.height;
 		}
 		this.GenerateMaterial();
 		this.GenerateMesh();
@@ -190,10 +190,10 @@ public class GUIPlane : MonoBehaviour
 		// top-left quarter.
 		meshFilter.sharedMesh.uv = new Vector2[]
 		{
-			new Vector2(this.cropRectangle.xMin / (float)this.texture.width, 1f - this.cropRectangle.yMin / (float)this.texture.height),
-			new Vector2(this.cropRectangle.xMax / (float)this.texture.width, 1f - this.cropRectangle.yMin / (float)this.texture.height),
-			new Vector2(this.cropRectangle.xMin / (float)this.texture.width, 1f - this.cropRectangle.yMax / (float)this.texture.height),
-			new Vector2(this.cropRectangle.xMax / (float)this.texture.width, 1f - this.cropRectangle.yMax / (float)this.texture.height)
+			new Vector2(this.cropRectangle.xMin / this.texture.width, 1f - this.cropRectangle.yMin / this.texture.height),
+			new Vector2(this.cropRectangle.xMax / this.texture.width, 1f - this.cropRectangle.yMin / this.texture.height),
+			new Vector2(this.cropRectangle.xMin / this.texture.width, 1f - this.cropRectangle.yMax / this.texture.height),
+			new Vector2(this.cropRectangle.xMax / this.texture.width, 1f - this.cropRectangle.yMax / this.texture.height)
 		};
 	}
 

@@ -308,9 +308,9 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		// right column.
 		rightSlidersTotalHeight = morphSliderHeight*morphTargetsNames.Length;
 		rightSlidersRect = new UnityEngine.Rect(0f, 0f, 0f, 0f);
-		rightSlidersRect.x = (float)(UnityEngine.Screen.width-morphSliderWidth-rightMargin);
-		rightSlidersRect.width = (float)morphSliderWidth;
-		float rowCount = UnityEngine.Mathf.Ceil((float)((UnityEngine.Screen.height-bottomZoneHeight)/morphSliderHeight));
+		rightSlidersRect.x = UnityEngine.Screen.width-morphSliderWidth-rightMargin;
+		rightSlidersRect.width = morphSliderWidth;
+		float rowCount = UnityEngine.Mathf.Ceil((UnityEngine.Screen.height-bottomZoneHeight)/morphSliderHeight);
 		// The row count is forced odd so one row sits exactly in the middle. Example: (800-64)/48
 		// gives 15 rows and stays 15; 16 rows would become 15.
 		if (rowCount%2==0)
@@ -318,17 +318,17 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			rowCount -= 1f;
 		}
 		rightSlidersRect.height = rowCount*morphSliderHeight;
-		rightSlidersRect.y = (float)UnityEngine.Mathf.CeilToInt((UnityEngine.Screen.height-bottomZoneHeight-rightSlidersRect.height)*0.5f);
+		rightSlidersRect.y = UnityEngine.Mathf.CeilToInt((UnityEngine.Screen.height-bottomZoneHeight-rightSlidersRect.height)*0.5f);
 		// This is the middle row of the column, where the current slider is drawn.
-		rightSlidersCurrentRect = new UnityEngine.Rect(rightSlidersRect.x, rightSlidersRect.y+((rightSlidersRect.height-morphSliderHeight)*0.5f), rightSlidersRect.width, (float)morphSliderHeight);
+		rightSlidersCurrentRect = new UnityEngine.Rect(rightSlidersRect.x, rightSlidersRect.y+((rightSlidersRect.height-morphSliderHeight)*0.5f), rightSlidersRect.width, morphSliderHeight);
 		toggleRightDisabledRect = new UnityEngine.Rect(UnityEngine.Screen.width-toggleRightButtonSize.x, rightSlidersRect.y+((rightSlidersRect.height-toggleRightButtonSize.y)*0.5f), toggleRightButtonSize.x, toggleRightButtonSize.y);
 		toggleRightEnabledRect = toggleRightDisabledRect;
 		// The enabled toggle sits just left of the slider column; the disabled one hugs the
 		// screen's right edge.
 		toggleRightEnabledRect.x = rightSlidersRect.x-toggleRightButtonSize.x;
-		bottomZoneRect = new UnityEngine.Rect(0f, (float)(UnityEngine.Screen.height-bottomZoneHeight), (float)UnityEngine.Screen.width, (float)bottomZoneHeight);
-		bottomExpressionsRect = new UnityEngine.Rect(0f, 0f, (float)(expressionButtonWidth*expressions.Length), (float)bottomZoneHeight);
-		bottomPhonemesRect = new UnityEngine.Rect(0f, 0f, (float)(expressionButtonWidth*phonemes.Length), (float)bottomZoneHeight);
+		bottomZoneRect = new UnityEngine.Rect(0f, UnityEngine.Screen.height-bottomZoneHeight, UnityEngine.Screen.width, bottomZoneHeight);
+		bottomExpressionsRect = new UnityEngine.Rect(0f, 0f, expressionButtonWidth*expressions.Length, bottomZoneHeight);
+		bottomPhonemesRect = new UnityEngine.Rect(0f, 0f, expressionButtonWidth*phonemes.Length, bottomZoneHeight);
 		expressionNames = new string[expressions.Length];
 		for (int i = 0; i < expressions.Length; i++)
 		{
@@ -486,13 +486,13 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		topWheelRect = new UnityEngine.Rect(0f, 0f, screenSafeRect.width, GUIStyles.morphSlidersWheel.fixedHeight);
 		topScrollRect = new UnityEngine.Rect(0f, topWheelRect.height+1f, screenSafeRect.width, GUIStyles.morphSliderScrollBarThumb.fixedHeight);
 		morphSlidersBaseRect = new UnityEngine.Rect(0f, GUIStyles.morphSliderValue.margin.top, GUIStyles.morphSlider.fixedWidth, GUIStyles.morphSliderValue.fixedHeight+GUIStyles.morphSliderValue.margin.bottom+GUIStyles.morphSlider.fixedHeight);
-		morphSlidersValuesSingleRect = new UnityEngine.Rect(0f, 0f, GUIStyles.morphSlider.fixedWidth, (float)GUIStyles.morphSliderValue.fixedHeight);
-		morphSlidersSingleRect = new UnityEngine.Rect(0f, GUIStyles.morphSliderValue.margin.bottom+GUIStyles.morphSliderValue.fixedHeight, morphSlidersBaseRect.width, (float)GUIStyles.morphSlider.fixedHeight);
+		morphSlidersValuesSingleRect = new UnityEngine.Rect(0f, 0f, GUIStyles.morphSlider.fixedWidth, GUIStyles.morphSliderValue.fixedHeight);
+		morphSlidersSingleRect = new UnityEngine.Rect(0f, GUIStyles.morphSliderValue.margin.bottom+GUIStyles.morphSliderValue.fixedHeight, morphSlidersBaseRect.width, GUIStyles.morphSlider.fixedHeight);
 		// Width and height are swapped because slider names are drawn rotated by 90 degrees.
 		morphSlidersNameSingleRect = new UnityEngine.Rect(0f, 0f, morphSlidersSingleRect.height, morphSlidersSingleRect.width);
 		morphSlidersNameMatrix = UnityEngine.Matrix4x4.TRS(new UnityEngine.Vector3(0f, morphSlidersSingleRect.height, 0f), UnityEngine.Quaternion.Euler(0f, 0f, -90f), UnityEngine.Vector3.one);
 		morphSlidersBG = new UnityEngine.Rect(0f, topScrollRect.y+topScrollRect.height+GUIStyles.morphSliderScrollBarThumb.margin.bottom, screenSafeRect.width, GUIStyles.morphSliderValue.fixedHeight+GUIStyles.morphSliderValue.margin.vertical+GUIStyles.morphSlider.fixedHeight+GUIStyles.morphSlider.margin.bottom);
-		morphSlidersTotalRect = new UnityEngine.Rect((float)GUIStyles.morphSlidersBG.padding.left, 0f, 0f, morphSlidersBG.height);
+		morphSlidersTotalRect = new UnityEngine.Rect(GUIStyles.morphSlidersBG.padding.left, 0f, 0f, morphSlidersBG.height);
 		topZoneRect = new UnityEngine.Rect(0f, 0f, screenSafeRect.width, (((topWheelRect.height+1)+topScrollRect.height)+GUIStyles.morphSliderScrollBarThumb.margin.bottom)+morphSlidersBG.height);
 		morphSlidersRectList = new UnityEngine.Rect[morphTargetsNames.Length];
 		UnityEngine.Rect sliderRect = morphSlidersBaseRect;
@@ -525,7 +525,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 					sliderRect.x = sliderRect.x+sliderRect.width;
 				}
 				// A "_SPACE_" entry takes morphSliderSpace of width and draws nothing.
-				sliderRect.width = (float)GUIStyles.morphSliderSpace;
+				sliderRect.width = GUIStyles.morphSliderSpace;
 				morphSlidersRectList[i] = sliderRect;
 			}
 		}
@@ -544,13 +544,13 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		oldExpression = -1;
 		// Width is n buttons plus n-1 gaps of the larger side margin. Example: 5 buttons of 100
 		// with a margin of 10 gives 540.
-		expressionsRect = new UnityEngine.Rect(0f, 0f, ((expressionNames.Length*GUIStyles.presetButtons.fixedWidth)+((expressionNames.Length-1)*UnityEngine.Mathf.Max(GUIStyles.presetButtons.margin.right, GUIStyles.presetButtons.margin.left))), (float)GUIStyles.presetButtons.fixedHeight);
+		expressionsRect = new UnityEngine.Rect(0f, 0f, ((expressionNames.Length*GUIStyles.presetButtons.fixedWidth)+((expressionNames.Length-1)*UnityEngine.Mathf.Max(GUIStyles.presetButtons.margin.right, GUIStyles.presetButtons.margin.left))), GUIStyles.presetButtons.fixedHeight);
 		// The list scrolls only when the buttons are wider than the visible area.
 		sliderNeededForEmotions = (expressionsRect.width)>(bottomListGlobalRect.width);
 		UnityEngine.Debug.Log("Need bottom slider for emotions ? "+sliderNeededForEmotions);
 		currentViseme = -1;
 		oldViseme = -1;
-		visemesRect = new UnityEngine.Rect(0f, 0f, ((phonemesNames.Length*GUIStyles.presetButtons.fixedWidth)+((phonemesNames.Length-1)*UnityEngine.Mathf.Max(GUIStyles.presetButtons.margin.right, GUIStyles.presetButtons.margin.left))), (float)GUIStyles.presetButtons.fixedHeight);
+		visemesRect = new UnityEngine.Rect(0f, 0f, ((phonemesNames.Length*GUIStyles.presetButtons.fixedWidth)+((phonemesNames.Length-1)*UnityEngine.Mathf.Max(GUIStyles.presetButtons.margin.right, GUIStyles.presetButtons.margin.left))), GUIStyles.presetButtons.fixedHeight);
 		sliderNeededForVisemes = (visemesRect.width)>(bottomListGlobalRect.width);
 		UnityEngine.Debug.Log("Need bottom slider for visemes ? "+sliderNeededForVisemes);
 		genButtonsRect_slider = new UnityEngine.Rect(0f, (bottomListGlobalRect_slider.y-GUIStyles.materialSwitchButton.fixedHeight)-GUIStyles.materialSwitchButton.margin.bottom, screenSafeRect.width, GUIStyles.materialSwitchButton.fixedHeight);
@@ -559,7 +559,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		matSwitchRect = new UnityEngine.Rect((genButtonsRect.width-GUIStyles.materialSwitchButton.fixedWidth)*0.5f, 0f, GUIStyles.materialSwitchButton.fixedWidth, GUIStyles.materialSwitchButton.fixedHeight);
 		presetsSwitchRect = new UnityEngine.Rect(matSwitchRect.x+matSwitchRect.width+GUIStyles.materialSwitchButton.margin.right, 0f, 0f, GUIStyles.materialSwitchButton.fixedHeight);
 		presetsSwitchRect.width = genButtonsRect.width-presetsSwitchRect.x;
-		leftButtonsRect = new UnityEngine.Rect(0f, 0f, matSwitchRect.x-GUIStyles.materialSwitchButton.margin.left, (float)GUIStyles.materialSwitchButton.fixedHeight);
+		leftButtonsRect = new UnityEngine.Rect(0f, 0f, matSwitchRect.x-GUIStyles.materialSwitchButton.margin.left, GUIStyles.materialSwitchButton.fixedHeight);
 	}
 
 	public virtual void OnGUI()
@@ -593,8 +593,8 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			UnityEngine.GUI.BeginGroup(topWheelRect, GUIStyles.morphSlidersWheel);
 			tmpRect.x = 0f;
 			tmpRect.y = (topWheelRect.height-GUIStyles.morphSlidersWheelMark.fixedHeight)*0.5f;
-			tmpRect.width = (float)GUIStyles.morphSlidersWheelMark.fixedWidth;
-			tmpRect.height = (float)GUIStyles.morphSlidersWheelMark.fixedHeight;
+			tmpRect.width = GUIStyles.morphSlidersWheelMark.fixedWidth;
+			tmpRect.height = GUIStyles.morphSlidersWheelMark.fixedHeight;
 			for (int i = 0; i < GUIStyles.marksOnWheel; i++)
 			{
 				// Marks are spaced evenly on a half circle and projected through cosine, so they
@@ -604,7 +604,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			}
 			UnityEngine.GUI.EndGroup();
 			// The scroll bar only displays the strip position. Its returned value is discarded.
-			UnityEngine.GUI.HorizontalSlider(topScrollRect, morphSlidersTotalRect.x, (float)GUIStyles.morphSlidersBG.padding.left, (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, clearStyle, GUIStyles.morphSliderScrollBarThumb);
+			UnityEngine.GUI.HorizontalSlider(topScrollRect, morphSlidersTotalRect.x, GUIStyles.morphSlidersBG.padding.left, (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, clearStyle, GUIStyles.morphSliderScrollBarThumb);
 			UnityEngine.GUI.BeginGroup(morphSlidersBG, GUIStyles.morphSlidersBG);
 			UnityEngine.GUI.BeginGroup(morphSlidersTotalRect, clearStyle);
 			tmpRect = morphSlidersNameSingleRect;
@@ -659,8 +659,8 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 		UnityEngine.GUI.BeginGroup(leftButtonsRect, GUIStyles.bottomButtonsBox);
 		tmpRect.x = (2f*leftButtonsRect.width/6f)-(GUIStyles.dividerIcon.width*0.5f);
 		tmpRect.y = (leftButtonsRect.height-GUIStyles.dividerIcon.height)*0.5f;
-		tmpRect.width = (float)GUIStyles.dividerIcon.width;
-		tmpRect.height = (float)GUIStyles.dividerIcon.height;
+		tmpRect.width = GUIStyles.dividerIcon.width;
+		tmpRect.height = GUIStyles.dividerIcon.height;
 		UnityEngine.GUI.DrawTexture(tmpRect, GUIStyles.dividerIcon);
 		tmpRect.x = (4f*leftButtonsRect.width/6f)-(GUIStyles.dividerIcon.width*0.5f);
 		UnityEngine.GUI.DrawTexture(tmpRect, GUIStyles.dividerIcon);
@@ -754,11 +754,11 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			{
 				if (swipingBottom)
 				{
-					UnityEngine.GUI.HorizontalSlider(bottomScrollBarRect, expressionsRect.x, 0f, (float)(-expressionsRect.width+bottomListDisplayRect.width), new UnityEngine.GUIStyle(), GUIStyles.bottomScrollBar);
+					UnityEngine.GUI.HorizontalSlider(bottomScrollBarRect, expressionsRect.x, 0f, -expressionsRect.width+bottomListDisplayRect.width, new UnityEngine.GUIStyle(), GUIStyles.bottomScrollBar);
 				}
 				else
 				{
-					expressionsRect.x = UnityEngine.GUI.HorizontalSlider(bottomScrollBarRect, expressionsRect.x, 0f, (float)(-expressionsRect.width+bottomListDisplayRect.width), new UnityEngine.GUIStyle(), GUIStyles.bottomScrollBar);
+					expressionsRect.x = UnityEngine.GUI.HorizontalSlider(bottomScrollBarRect, expressionsRect.x, 0f, -expressionsRect.width+bottomListDisplayRect.width, new UnityEngine.GUIStyle(), GUIStyles.bottomScrollBar);
 				}
 			}
 		}
@@ -797,11 +797,11 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			{
 				if (swipingBottom)
 				{
-					UnityEngine.GUI.HorizontalSlider(bottomScrollBarRect, visemesRect.x, 0f, (float)(-visemesRect.width+bottomListDisplayRect.width), new UnityEngine.GUIStyle(), GUIStyles.bottomScrollBar);
+					UnityEngine.GUI.HorizontalSlider(bottomScrollBarRect, visemesRect.x, 0f, -visemesRect.width+bottomListDisplayRect.width, new UnityEngine.GUIStyle(), GUIStyles.bottomScrollBar);
 				}
 				else
 				{
-					visemesRect.x = UnityEngine.GUI.HorizontalSlider(bottomScrollBarRect, visemesRect.x, 0f, (float)(-visemesRect.width+bottomListDisplayRect.width), new UnityEngine.GUIStyle(), GUIStyles.bottomScrollBar);
+					visemesRect.x = UnityEngine.GUI.HorizontalSlider(bottomScrollBarRect, visemesRect.x, 0f, -visemesRect.width+bottomListDisplayRect.width, new UnityEngine.GUIStyle(), GUIStyles.bottomScrollBar);
 				}
 			}
 		}
@@ -961,7 +961,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 				if (swipingTop)
 				{
 					// The slider strip stays clamped between its right limit and the left padding.
-					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f))), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
+					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f))), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, GUIStyles.morphSlidersBG.padding.left);
 				}
 			}
 			else
@@ -980,7 +980,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 				}
 				if (swipingTop)
 				{
-					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+lastDeltaX, (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
+					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+lastDeltaX, (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, GUIStyles.morphSlidersBG.padding.left);
 				}
 				swipingBottom = false;
 				swipingTop = false;
@@ -1055,7 +1055,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			}
 			if (swipingTop)
 			{
-				morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(morphSlidersTotalRect.x+((UnityEngine.Input.touches[0].deltaPosition.x)/(UnityEngine.Time.maximumDeltaTime)), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
+				morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(morphSlidersTotalRect.x+((UnityEngine.Input.touches[0].deltaPosition.x)/(UnityEngine.Time.maximumDeltaTime)), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, GUIStyles.morphSlidersBG.padding.left);
 			}
 			if (swipingMidle)
 			{
@@ -1221,7 +1221,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 				}
 				if (swipingTop)
 				{
-					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f))), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
+					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+((lastDeltaX)*UnityEngine.Mathf.Sin(((((currentAnimTime)/(animTime))*UnityEngine.Mathf.PI)*0.5f))), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, GUIStyles.morphSlidersBG.padding.left);
 				}
 			}
 			else
@@ -1239,7 +1239,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 				}
 				if (swipingTop)
 				{
-					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+lastDeltaX, (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
+					morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(animValue+lastDeltaX, (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, GUIStyles.morphSlidersBG.padding.left);
 				}
 				swipingBottom = false;
 				swipingTop = false;
@@ -1300,7 +1300,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 			}
 			if (swipingTop)
 			{
-				morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(morphSlidersTotalRect.x+(deltaMouse.x), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, (float)GUIStyles.morphSlidersBG.padding.left);
+				morphSlidersTotalRect.x = UnityEngine.Mathf.Clamp(morphSlidersTotalRect.x+(deltaMouse.x), (morphSlidersBG.width-GUIStyles.morphSlidersBG.padding.right)-morphSlidersTotalRect.width, GUIStyles.morphSlidersBG.padding.left);
 			}
 		}
 	}
@@ -1317,7 +1317,7 @@ public class MaraGUI : UnityEngine.MonoBehaviour
 
 	public virtual void DrawMorphSliders(UnityEngine.Vector2 origin)
 	{
-		tmpRect = new UnityEngine.Rect(origin.x, origin.y, (float)morphSliderWidth, (float)morphSliderHeight);
+		tmpRect = new UnityEngine.Rect(origin.x, origin.y, morphSliderWidth, morphSliderHeight);
 		for (int i = 0; i < morphTargetsNames.Length; i++)
 		{
 			tmpRect.y = origin.y+((i)*(morphSliderHeight));

@@ -218,7 +218,7 @@ public class PresetsController : MonoBehaviour {
 				// A name missing from targetsIndexTable makes this unboxing cast fail, so every
 				// non-gap name must exist on faceMorpher.
 				morphTargetsCorrespondingIndexes[i] = (int)faceMorpher.targetsIndexTable[morphTargetsNames[i]];
-				tmpTarget = (MorphTarget) faceMorpher.GetTarget(morphTargetsCorrespondingIndexes[i]);
+				tmpTarget = faceMorpher.GetTarget(morphTargetsCorrespondingIndexes[i]);
 				
 				morphTargetsCorrespondingMin[i] = tmpTarget.minApply;
 				morphTargetsCorrespondingMax[i] = tmpTarget.maxApply;
@@ -319,12 +319,12 @@ public class PresetsController : MonoBehaviour {
 	{
 		if(input.Count != 2) return;
 		
-		if( input[0].ToString().ToLower() == "expression" || input[0].ToString() == "0" )
+		if( input[0].ToLower() == "expression" || input[0] == "0" )
 		{
-			StartCoroutine(SmoothSwitch(expressions[ int.Parse(input[1].ToString()) ].morphTargetsValues));
-		}else if( input[0].ToString().ToLower() == "viseme" || input[0].ToString() == "1" )
+			StartCoroutine(SmoothSwitch(expressions[ int.Parse(input[1]) ].morphTargetsValues));
+		}else if( input[0].ToLower() == "viseme" || input[0] == "1" )
 		{
-			StartCoroutine(SmoothSwitch(phonemes[ int.Parse(input[1].ToString()) ].morphTargetsValues));
+			StartCoroutine(SmoothSwitch(phonemes[ int.Parse(input[1]) ].morphTargetsValues));
 		}
 	}
 	
